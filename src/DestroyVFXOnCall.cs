@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyVFXOnCall : MonoBehaviour
+{
+    public void DestroyThisObject()
+    {
+        Destroy(gameObject);
+    }
+}
