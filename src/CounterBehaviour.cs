@@ -10,15 +10,14 @@ public class CounterBehaviour : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        rb = GetComponent<Rigidbody2D>();
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if(collision.gameObject.CompareTag("Player"))
         {
-            // Bounces along its own up axis at half CounterSpeed; rb is never assigned in the
-            // shown code.
+            // Bounces along its own up axis at half CounterSpeed.
             rb.velocity = transform.up * CounterSpeed * 0.5f;
         }
     }

@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GameDirectorFinale : MonoBehaviour {
     public static GameDirectorFinale instance;
+    public enum eBaseBossState { ESTABILISHCONTROL = 22 }
     public List<GameObject> listOfFirstDialogues;
     public List<GameObject> listOfFightQueue;
     public GameObject PlayerUICanvas;
@@ -39,6 +40,7 @@ public class GameDirectorFinale : MonoBehaviour {
     public GameObject BossUnitPrefab;
     private GameObject Boss02SpawnedUnit;
     private bool isPlayerResetted;
+    private bool isGatePhaseStarted;
 
     private void Awake() {
         instance = this;
@@ -84,6 +86,11 @@ public class GameDirectorFinale : MonoBehaviour {
         }
         if (isBossDoubleSpawned) {
             RunFinaleBoss();
+        }
+        // With every real cannon destroyed, the gate phase starts once.
+        if (!isGatePhaseStarted && ListOfOriginalCannons.TrueForAll(cannon => cannon.transform.GetChild(0).GetComponent<CannonAttack>().isDestroyed)) {
+            isGatePhaseStarted = true;
+            SetCurrentState(20, true, true);
         }
     }
 
@@ -283,6 +290,14 @@ public class GameDirectorFinale : MonoBehaviour {
     private void RunFinaleBoss() {
         switch (CurrentBossSceneState) {
 
+            case 0: {
+                    // Once the boss spawned in state 23 has fallen off, the finale moves on to the victory.
+                    if (isPlayerResetted && GameObject.FindGameObjectWithTag("DefBoss") == null) {
+                        CurrentBossSceneState = 1;
+                        SetCurrentState(8, true, true);
+                    }
+                    break;
+                }
             default: {
 
                     break;

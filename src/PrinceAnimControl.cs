@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PrinceAnimControl : MonoBehaviour
+{
+    public void IsSurrendering()
+    {
+        GetComponent<Animator>().SetBool("IsSurrendering", true);
+    }
+}
