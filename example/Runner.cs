@@ -145,7 +145,7 @@ public class Runner
                     .Concat(BaseFields(c.GetType()))
                     .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)))
                     .Select(f => f.Name + "=" + Format(f.GetValue(c)));
-                Print("  " + c.GetType().Name + (((MonoBehaviour)c).enabled ? "" : " (disabled)") + ": " + string.Join(" ", fields.Distinct()));
+                Print("  " + c.GetType().Name + ": " + string.Join(" ", fields.Distinct()));
             }
             else if (c is Animator)
                 Print("  Animator: " + string.Join(" ", ((Animator)c).Parameters.Select(p => p.Key + "=" + p.Value)) + (((Animator)c).currentState != null ? " state=" + ((Animator)c).currentState : ""));

@@ -115,6 +115,7 @@ public static partial class Scenes
     {
         var g = new GameObject(name) { tag = tag };
         if (parent != null) g.transform.SetParent(parent.transform);
+        if (parent != null && prefabs.ContainsValue(parent.transform.root.gameObject)) Host.MakePrefab(g);
         g.transform.position = new Vector3(x, y, 0);
         return g;
     }

@@ -11,6 +11,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
