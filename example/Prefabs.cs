@@ -85,14 +85,15 @@ public static partial class Scenes
         return Keep(Make(name, 0, 0, "Enemy"));
     }
 
-    /// <summary>The AI comes first on an enemy: a hole disables the first behaviour it finds.</summary>
+    /// <summary>The AI comes first on an enemy: a hole disables the first behaviour it finds. The
+    /// shooter's Animator sits on its sprite child.</summary>
     private static void Finish(BumperUNIT unit)
     {
         if (unit is EnemyAI)
         {
             ((EnemyAI)unit).speed = 10;
             ((EnemyAI)unit).spdCompens = 1;
-            unit.gameObject.AddComponent<Animator>();
+            if (!(unit is ShooterAI)) unit.gameObject.AddComponent<Animator>();
         }
         Body(unit.gameObject, 1);
         unit.gameObject.AddComponent<Collider2D>();

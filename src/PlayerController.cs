@@ -27,9 +27,16 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Taking the control away also stops the player's own movement.
+    /// </summary>
     public void SetPlayerControl(bool isInControlInput)
     {
         isInControl = isInControlInput;
+        if (!isInControl)
+        {
+            GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        }
     }
 
     // Sent by both shield bosses, as an int or a float.
