@@ -32,11 +32,11 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void SetPlayerControl(bool isInControlInput)
     {
-        isInControl = isInControlInput;
-        if (!isInControl)
+        if (isInControl && !isInControlInput)
         {
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         }
+        isInControl = isInControlInput;
     }
 
     // Sent by both shield bosses, as an int or a float.
