@@ -28,6 +28,8 @@ public class Runner
         Host.SceneLoaded = index => Print("scene " + index + " loaded");
         Host.AnimationPlayed = (target, state) => Print(target.name + " plays " + state);
         Host.quitRequested = false;
+        Host.SetAxis("Horizontal", 0);
+        Host.SetAxis("Vertical", 0);
         Time.timeScale = 1f;
         UnityEngine.Random.InitState(0);
         PlayerDataSingleton.Instance.SetPlayerLives(3);
