@@ -88,7 +88,7 @@ public class GameDirectorFinale : MonoBehaviour {
             RunFinaleBoss();
         }
         // With every real cannon destroyed, the gate phase starts once.
-        if (!isGatePhaseStarted && ListOfOriginalCannons.TrueForAll(cannon => cannon.transform.GetChild(0).GetComponent<CannonAttack>().isDestroyed)) {
+        if (!isGatePhaseStarted && ListOfOriginalCannons.TrueForAll(cannon => cannon.activeInHierarchy && cannon.GetComponentInChildren<CannonAttack>().isDestroyed)) {
             isGatePhaseStarted = true;
             SetCurrentState(20, true, true);
         }

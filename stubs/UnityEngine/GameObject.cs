@@ -38,6 +38,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
 
+        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
+
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T AddComponent<T>() where T : Component, new()
