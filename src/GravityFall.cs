@@ -36,12 +36,11 @@ public class GravityFall : MonoBehaviour {
                             Camera.main.SendMessage("AdjustCameraShake", 0.3f);
                             Camera.main.SendMessage("ShakeCamera");
                         }
-                        // Only the last object to cross in a frame is kept, so others crossing in
-                        // the same frame are dropped from the list without being destroyed. Remove
-                        // also shifts the next item into index i, which the loop then skips this
-                        // frame.
+                        // One object is removed a frame; others that crossed stay listed and are
+                        // taken on the next frames.
                         ObjectToDestroy = FallingObject[i];
                         FallingObject.Remove(FallingObject[i]);
+                        break;
                     }
                 }
             }

@@ -25,8 +25,12 @@ public class SceneManagerScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A scene loaded from the pause menu starts unpaused.
+    /// </summary>
     public void LoadScene(int index)
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(index);
     }
 

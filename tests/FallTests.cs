@@ -20,6 +20,16 @@ public class FallTests
     }
 
     [Fact]
+    public void EnemiesCrossingTheWorldLimitInTheSameFrameAreAllRemoved()
+    {
+        var game = new Game("load 2", "spawn Mantis -2 3", "spawn Mantis 0 3", "spawn Mantis 2 3", "wait 0.05");
+        foreach (GameObject mantis in GameObject.FindGameObjectsWithTag("Enemy")) Host.Trigger("Enter", mantis, Find("PotHole"));
+
+        game.Do("wait 1.5");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+    }
+
+    [Fact]
     public void AFallCostsALifeAndRestartsTheStageWithTheBarKept()
     {
         var game = new Game("load 1", "wait 0.05", "event Player DamageKbBar 40", "enter Player TopEdge");

@@ -57,5 +57,9 @@ public class MenuTests
         game.Do("key Escape", "event UiManager ContinueGame");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Find("PauseMenu").activeInHierarchy);
+
+        game.Do("key Escape", "event UiManager ReturnToMainMenu", "wait 0.05");
+        Assert.Equal(0, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1f, Time.timeScale);
     }
 }

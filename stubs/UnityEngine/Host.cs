@@ -201,6 +201,7 @@ namespace UnityEngine
                     ? Convert.ChangeType(argument, parameters[0].ParameterType) : argument;
             try { method.Invoke(target, arguments); }
             catch (TargetInvocationException e) { Report(e.InnerException, target, methodName); }
+            catch (ArgumentException e) { Report(e, target, methodName); }
         }
 
         internal static void Report(Exception e, Component target, string methodName)
