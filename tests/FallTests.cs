@@ -44,6 +44,15 @@ public class FallTests
     }
 
     [Fact]
+    public void AFallInTheBossStageRestartsItWithoutClearingIt()
+    {
+        var game = new Game("load 2", "wait 0.05", "event BossDrop SummonOriginalUnit", "enter Player PotHole", "wait 1.5");
+
+        Assert.EndsWith("scene 2 loaded\nscene 2 loaded\n", game.Output);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
     public void TheLastLifeLostResetsTheGameToTheMenu()
     {
         var game = new Game("load 1", "wait 0.05", "event Player DamageKbBar 40");

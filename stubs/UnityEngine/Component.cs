@@ -12,6 +12,8 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public override string name { get { return go.name; } set { go.name = value; } }
 
+        internal override bool Dead { get { return destroyed || go.destroyed; } }
+
         internal virtual Component CloneComponent() { return (Component)MemberwiseClone(); }
 
         public bool CompareTag(string otherTag) { return go.CompareTag(otherTag); }

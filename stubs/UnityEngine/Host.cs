@@ -76,7 +76,7 @@ namespace UnityEngine
             pendingScene = null;
             List<GameObject> old = sceneObjects.ToList();
             foreach (GameObject g in old) g.destroyed = true;
-            foreach (GameObject g in old) CallOnDestroy(g);
+            foreach (GameObject g in old) CallOnDestroy(g, false);
             sceneObjects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
@@ -155,15 +155,15 @@ namespace UnityEngine
                 return;
             }
             var g = (GameObject)obj;
-            CallOnDestroy(g);
+            CallOnDestroy(g, true);
             foreach (Transform t in Tree(g.transform)) t.gameObject.destroyed = true;
             foreach (Transform t in Tree(g.transform)) sceneObjects.Remove(t.gameObject);
             g.transform.SetParentLocal(null);
         }
 
-        private static void CallOnDestroy(GameObject g)
+        private static void CallOnDestroy(GameObject g, bool withChildren)
         {
-            foreach (Transform t in Tree(g.transform).ToList())
+            foreach (Transform t in withChildren ? Tree(g.transform).ToList() : new List<Transform> { g.transform })
                 foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().Where(b => b.awakened).ToList())
                     Call(b, "OnDestroy", null);
         }

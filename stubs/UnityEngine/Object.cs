@@ -18,7 +18,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) { return !IsNull(obj); }
 
-        private static bool IsNull(Object obj) { return ReferenceEquals(obj, null) || obj.destroyed; }
+        private static bool IsNull(Object obj) { return ReferenceEquals(obj, null) || obj.Dead; }
+
+        /// <summary>Destroyed, or a component of a destroyed object.</summary>
+        internal virtual bool Dead { get { return destroyed; } }
 
         public static bool operator ==(Object a, Object b)
         {
