@@ -44,7 +44,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Collider2D collider;
         public Rigidbody2D rigidbody;
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public static class Physics2D
@@ -89,7 +88,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 
         public void Play(string stateName, int layer)
         {
