@@ -103,13 +103,7 @@ public static partial class Scenes
     private static void ShieldBossPrefabs()
     {
         var boss = Keep(Make("ShieldBoss")).AddComponent<BossGrpAI>();
-        boss.speed = 10;
-        boss.sensitivity = 5;
-        boss.multiplier = 3;
-        boss.rotatemulti = 3;
-        boss.ChargeCD = 2;
-        boss.targetDist = 3;
-        Body(boss.gameObject, 4);
+        ShieldBossValues(boss);
         Sprite(boss.gameObject, 1.5f, 1.5f);
         GameObject defBoss = Make("DefBoss", 0, 0, "DefBoss", boss.gameObject);
         defBoss.AddComponent<Collider2D>();
@@ -123,13 +117,7 @@ public static partial class Scenes
         boss.shieldTrigger = shield.AddComponent<ShieldTriggerSc>();
 
         var oldBoss = Keep(Make("OldShieldBoss", 0, 0, "DefBoss")).AddComponent<Boss02AI>();
-        oldBoss.speed = 10;
-        oldBoss.sensitivity = 5;
-        oldBoss.multiplier = 3;
-        oldBoss.rotatemulti = 3;
-        oldBoss.ChargeCD = 2;
-        oldBoss.targetDist = 3;
-        Body(oldBoss.gameObject, 4);
+        ShieldBossValues(oldBoss);
         oldBoss.gameObject.AddComponent<Collider2D>();
         GameObject oldShield = Make("OldShield", 0, 0, "Untagged", oldBoss.gameObject);
         oldBoss.shieldTrigger = oldShield.AddComponent<ShieldTrigger>();
@@ -137,5 +125,13 @@ public static partial class Scenes
         oldShield.AddComponent<CounterBehaviour>();
         Body(oldShield, 1);
         oldShield.AddComponent<Collider2D>();
+    }
+
+    /// <summary>Both shield bosses take the same inspector values and body.</summary>
+    private static void ShieldBossValues(MonoBehaviour boss)
+    {
+        var values = new (string, float)[] { ("speed", 10), ("sensitivity", 5), ("multiplier", 3), ("rotatemulti", 3), ("ChargeCD", 2), ("targetDist", 3) };
+        foreach ((string field, float value) in values) boss.GetType().GetField(field).SetValue(boss, value);
+        Body(boss.gameObject, 4);
     }
 }
