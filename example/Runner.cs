@@ -3,7 +3,6 @@ using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -143,11 +142,8 @@ public class Runner
         {
             if (c is MonoBehaviour)
             {
-                var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Concat(BaseFields(c.GetType()))
-                    .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)))
-                    .Select(f => f.Name + "=" + Format(f.GetValue(c)));
-                Print("  " + c.GetType().Name + ": " + string.Join(" ", fields.Distinct()));
+                var fields = Host.SerializedFields(c.GetType()).Select(f => f.Name + "=" + Format(f.GetValue(c)));
+                Print("  " + c.GetType().Name + (((MonoBehaviour)c).enabled ? "" : " (disabled)") + ": " + string.Join(" ", fields));
             }
             else if (c is Animator)
                 Print("  Animator: " + string.Join(" ", ((Animator)c).Parameters.Select(p => p.Key + "=" + p.Value)) + (((Animator)c).currentState != null ? " state=" + ((Animator)c).currentState : ""));
@@ -156,12 +152,6 @@ public class Runner
             else if (c is SpriteRenderer)
                 Print("  SpriteRenderer: color=" + ((SpriteRenderer)c).color + " sortingOrder=" + ((SpriteRenderer)c).sortingOrder);
         }
-    }
-
-    private static FieldInfo[] BaseFields(Type type)
-    {
-        return type.BaseType == typeof(MonoBehaviour) || type.BaseType == null ? new FieldInfo[0]
-            : type.BaseType.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Concat(BaseFields(type.BaseType)).ToArray();
     }
 
     private static string Format(object value)

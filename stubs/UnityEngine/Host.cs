@@ -34,6 +34,14 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return sceneObjects.Where(g => !g.destroyed); } }
 
+        /// <summary>A script's public and [SerializeField] fields, its base classes' included: what the inspector shows.</summary>
+        public static IEnumerable<FieldInfo> SerializedFields(Type script)
+        {
+            for (Type type = script; type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.IsPublic || field.IsDefined(typeof(SerializeField))) yield return field;
+        }
+
         /// <summary>Takes the object and its children out of the scene: a prefab, which never runs.</summary>
         public static GameObject MakePrefab(GameObject prefab)
         {

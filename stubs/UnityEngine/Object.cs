@@ -83,10 +83,8 @@ namespace UnityEngine
 
         private static void CopyFields(MonoBehaviour source, MonoBehaviour target, Dictionary<Object, Object> map)
         {
-            for (Type type = source.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
-                        field.SetValue(target, Remap(field.GetValue(source), map));
+            foreach (FieldInfo field in Host.SerializedFields(source.GetType()))
+                field.SetValue(target, Remap(field.GetValue(source), map));
         }
 
         private static object Remap(object value, Dictionary<Object, Object> map)
