@@ -52,8 +52,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
-            if (activeInHierarchy)
-                foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList()) Host.Call(behaviour, methodName, value);
+            Host.SendToAll(this, methodName, value, false);
         }
 
         public void SendMessageUpwards(string methodName, object value = null)

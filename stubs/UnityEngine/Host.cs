@@ -164,8 +164,11 @@ namespace UnityEngine
             }
             var g = (GameObject)obj;
             CallOnDestroy(g, true);
-            foreach (Transform t in Tree(g.transform)) t.gameObject.destroyed = true;
-            foreach (Transform t in Tree(g.transform)) sceneObjects.Remove(t.gameObject);
+            foreach (Transform t in Tree(g.transform))
+            {
+                t.gameObject.destroyed = true;
+                sceneObjects.Remove(t.gameObject);
+            }
             g.transform.SetParentLocal(null);
         }
 
@@ -190,7 +193,7 @@ namespace UnityEngine
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(Running);
         }
 
-        private static void SendToAll(GameObject g, string methodName, object argument, bool enabledOnly)
+        internal static void SendToAll(GameObject g, string methodName, object argument, bool enabledOnly)
         {
             if (g.activeInHierarchy)
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
