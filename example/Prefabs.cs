@@ -104,7 +104,6 @@ public static partial class Scenes
     {
         var boss = Keep(Make("ShieldBoss")).AddComponent<BossGrpAI>();
         ShieldBossValues(boss);
-        Sprite(boss.gameObject, 1.5f, 1.5f);
         GameObject defBoss = Make("DefBoss", 0, 0, "DefBoss", boss.gameObject);
         defBoss.AddComponent<Collider2D>();
         defBoss.AddComponent<Animator>();
@@ -116,9 +115,11 @@ public static partial class Scenes
         shield.AddComponent<Collider2D>();
         boss.shieldTrigger = shield.AddComponent<ShieldTriggerSc>();
 
-        var oldBoss = Keep(Make("OldShieldBoss", 0, 0, "DefBoss")).AddComponent<Boss02AI>();
+        // Hole drops a DefBoss collider's parent, and ParentShield follows the DefBoss child.
+        var oldBoss = Keep(Make("OldShieldBoss")).AddComponent<Boss02AI>();
         ShieldBossValues(oldBoss);
         oldBoss.gameObject.AddComponent<Collider2D>();
+        Make("DefBoss", 0, 0, "DefBoss", oldBoss.gameObject).AddComponent<Collider2D>();
         GameObject oldShield = Make("OldShield", 0, 0, "Untagged", oldBoss.gameObject);
         oldBoss.shieldTrigger = oldShield.AddComponent<ShieldTrigger>();
         oldShield.AddComponent<ParentShield>();
@@ -127,11 +128,12 @@ public static partial class Scenes
         oldShield.AddComponent<Collider2D>();
     }
 
-    /// <summary>Both shield bosses take the same inspector values and body.</summary>
+    /// <summary>Both shield bosses take the same inspector values, body and sprite.</summary>
     private static void ShieldBossValues(MonoBehaviour boss)
     {
         var values = new (string, float)[] { ("speed", 10), ("sensitivity", 5), ("multiplier", 3), ("rotatemulti", 3), ("ChargeCD", 2), ("targetDist", 3) };
         foreach ((string field, float value) in values) boss.GetType().GetField(field).SetValue(boss, value);
         Body(boss.gameObject, 4);
+        Sprite(boss.gameObject, 1.5f, 1.5f);
     }
 }

@@ -114,11 +114,20 @@ public class Runner
         switch (w[0] + "/" + w.Length)
         {
             case "hit/3": Host.Collide(a, b); return;
-            case "enter/3": Host.Trigger("Enter", a, b); return;
-            case "stay/3": Host.Trigger("Stay", a, b); return;
-            case "exit/3": Host.Trigger("Exit", a, b); return;
+            case "enter/3": Touch("Enter", a.transform, b); return;
+            case "stay/3": Touch("Stay", a.transform, b); return;
+            case "exit/3": Touch("Exit", a.transform, b); return;
         }
         Print("unknown command: " + string.Join(" ", w));
+    }
+
+    /// <summary>A's colliders and those of its children with no body of their own, which the engine joins
+    /// to A's body, touch B's.</summary>
+    private static void Touch(string phase, Transform a, GameObject b)
+    {
+        Host.Trigger(phase, a.gameObject, b);
+        for (int i = 0; i < a.childCount; i++)
+            if (a.GetChild(i).GetComponent<Rigidbody2D>() == null) Touch(phase, a.GetChild(i), b);
     }
 
     /// <summary>By name or Parent/Child path: the first active match, else the first inactive one.</summary>

@@ -133,7 +133,7 @@ public class FinaleTests
     }
 
     [Fact]
-    public void TheOlderShieldBossChasesChargesStunsAndBouncesBack()
+    public void TheOlderShieldBossChasesChargesStunsBouncesBackAndFalls()
     {
         var game = new Game("load 2", "spawn OldShieldBoss -6 0", "wait 0.5");
         Assert.True(Get<Rigidbody2D>("OldShieldBoss(Clone)").velocity.x > 0);
@@ -146,5 +146,10 @@ public class FinaleTests
 
         game.Do("spawn OldShieldBoss -2 0", "wait 2.5");
         Assert.Contains("im charging", game.Output);
+
+        game.Do("enter OldShieldBoss(Clone) PotHole", "wait 0.1");
+        Assert.False(Get<Boss02AI>("OldShieldBoss(Clone)").enabled);
+        game.Do("wait 2");
+        Assert.Equal(1, Count("OldShieldBoss(Clone)"));
     }
 }
