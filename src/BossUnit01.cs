@@ -84,7 +84,7 @@ public class BossUnit01 : MonoBehaviour
             CurrentJumpingCD -= Time.deltaTime;
         }
 
-        if (isJumping)
+        if (isJumping && CurrentBoulderOn != null)
         {
             // The snap within 0.03 units lets the exact equality check below end the jump.
             if (Vector3.Distance(transform.position, CurrentBoulderOn.transform.position) < 0.03f)
@@ -161,10 +161,9 @@ public class BossUnit01 : MonoBehaviour
 
     private void RandomiseNextBoulder()
     {
-        for (int i = 0; i < ListOfBoulders.Count; i++)
+        // Walks back so that removing an entry skips none of the rest.
+        for (int i = ListOfBoulders.Count - 1; i >= 0; i--)
         {
-            // Removing while moving forward skips the entry after each removed one, so some null
-            // entries can remain.
             if (ListOfBoulders[i] == null)
                 ListOfBoulders.Remove(ListOfBoulders[i]);
         }
@@ -190,7 +189,8 @@ public class BossUnit01 : MonoBehaviour
     private IEnumerator Jumping()
     {
         yield return new WaitForSeconds(0.1f);
-        transform.position = Vector3.Lerp(transform.position, CurrentBoulderOn.transform.position, 0.08f);
+        if (CurrentBoulderOn != null)
+            transform.position = Vector3.Lerp(transform.position, CurrentBoulderOn.transform.position, 0.08f);
     }
 
     private IEnumerator ChangeLayerAgain()

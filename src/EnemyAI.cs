@@ -53,7 +53,7 @@ public class EnemyAI : BumperUNIT{
     public void RotateEnemy(){
         float AngleRad = Mathf.Atan2(targetDirection.y, targetDirection.x);
         float angle = (180/Mathf.PI) * AngleRad;
-        angle = Mathf.LerpAngle(transform.eulerAngles.y, angle + 90, 0.9f);
+        angle = Mathf.LerpAngle(transform.eulerAngles.z, angle + 90, 0.9f);
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
         targetDirection = targetDirection.normalized;
     }

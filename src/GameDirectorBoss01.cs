@@ -16,6 +16,7 @@ public class GameDirectorBoss01 : MonoBehaviour
     public GameObject BossDouble;
 
     private bool isFightQueueActive;
+    private bool isStateCoroutineActive;
 
     public AudioClip BellSFX;
 
@@ -43,8 +44,7 @@ public class GameDirectorBoss01 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // States 0–2 start their coroutine again every frame until it changes the state. Many
-        // copies overlap, and the first to finish moves on; later copies may reset CurrentState.
+        // States 0–2 start their coroutine once; it clears the guard as it moves the state on.
         switch (CurrentState)
         {
             case 0:
@@ -57,17 +57,29 @@ public class GameDirectorBoss01 : MonoBehaviour
                          PlayerUI.SetActive(false);
                     }
                 }
-                StartCoroutine(StageStartShakeIEnum());
+                if (!isStateCoroutineActive)
+                {
+                    StartCoroutine(StageStartShakeIEnum());
+                    isStateCoroutineActive = true;
+                }
                 break;
 
             case 1:
                 SceneManagerScript.Instance.freezeGameDuringStart();
-                StartCoroutine(BossBoulderDropping());
+                if (!isStateCoroutineActive)
+                {
+                    StartCoroutine(BossBoulderDropping());
+                    isStateCoroutineActive = true;
+                }
                 break;
 
             case 2:
                 SceneManagerScript.Instance.freezeGameDuringStart();
-                StartCoroutine(BossEntrance());
+                if (!isStateCoroutineActive)
+                {
+                    StartCoroutine(BossEntrance());
+                    isStateCoroutineActive = true;
+                }
                 break;
 
             case 3:
@@ -104,6 +116,7 @@ public class GameDirectorBoss01 : MonoBehaviour
         CameraScript.instance.ShakeCameraForSec(2.0f, 0.13f);
         yield return new WaitForSeconds(2.1f);
         CurrentState = 1;
+        isStateCoroutineActive = false;
     }
 
     private IEnumerator BossBoulderDropping()
@@ -117,6 +130,7 @@ public class GameDirectorBoss01 : MonoBehaviour
         listOfBossBoulders[2].GetComponent<GenericBoulderDrop>().SetIsEnteringToTrue();
         yield return new WaitForSeconds(0.5f);
         CurrentState = 2;
+        isStateCoroutineActive = false;
     }
 
     private IEnumerator BossEntrance()
@@ -126,6 +140,7 @@ public class GameDirectorBoss01 : MonoBehaviour
         SceneManagerScript.Instance.freezeGameDuringStart();
         yield return new WaitForSeconds(0.5f);
         CurrentState = 3;
+        isStateCoroutineActive = false;
     }
 
     private IEnumerator FightQueueEnum()

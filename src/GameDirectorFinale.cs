@@ -196,9 +196,7 @@ public class GameDirectorFinale : MonoBehaviour {
                     GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerUnit>().SetIsclearingStage(true);
                     Camera.main.GetComponent<CameraScript>().enabled = false;
                     Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, TargetPosition, 1.5f * Time.deltaTime);
-                    MoveCameraOnce = false;
-                    // Step 1 already set MoveCameraOnce, so the reset just above is what lets this
-                    // 2 second wait start once.
+                    // SetCurrentState reset MoveCameraOnce, so this 2 second wait starts once.
                     StartCoroutine(WaitBeforeNextState(2f, 9));
                     PrinceAnimator.GetComponent<PrinceAnimControl>().IsSurrendering();
                     break;
@@ -233,9 +231,8 @@ public class GameDirectorFinale : MonoBehaviour {
                     GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>().SetPlayerControl(false);
                     Camera.main.GetComponent<CameraScript>().enabled = false;
                     Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, GatePosition, 1.5f * Time.deltaTime);
-                    // Reset so the 3 second wait below starts once; later frames in this state
-                    // only keep panning.
-                    MoveCameraOnce = false;
+                    // SetCurrentState reset MoveCameraOnce, so the 3 second wait below starts once;
+                    // later frames in this state only keep panning.
                     StartCoroutine(WaitBeforeNextState(3.0f, 21));
                     break;
                 }
@@ -364,6 +361,8 @@ public class GameDirectorFinale : MonoBehaviour {
             }
         }
         currentState = state;
+        // Lets the new state's WaitBeforeNextState start once.
+        MoveCameraOnce = false;
         // Cleared so Update calls RunFirstDialogueEnum again for the new state.
         isDialoguesEnded = false;
     }

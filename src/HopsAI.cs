@@ -164,7 +164,10 @@ public class HopsAI : EnemyAI {
             {
                 direction = new Vector2(UnityEngine.Random.Range(-1f, 0f), UnityEngine.Random.Range(-1f, 1f)).normalized;
                 elapsedTime = 0;
-                rb.velocity = Vector3.zero;
+                if (isPushed == false)
+                {
+                    rb.velocity = Vector3.zero;
+                }
             }
             else if (transform.position.y <= BLBorderTrans.position.y)
             {

@@ -19,6 +19,7 @@ public class ShooterAI : EnemyAI {
     [SerializeField] public float BossAtkCD = 2f; // Boss Attack CD
     private GameObject TargetToAtk;
     private bool isShooting;
+    private bool isAttackCycleRunning;
     public bool isPushed;
     private Animator Anim;
 
@@ -58,15 +59,14 @@ public class ShooterAI : EnemyAI {
         // the resulting z rotation.
         transform.up = TargetToAtk.transform.position - this.transform.position;
 
-        // A new Attackv1 coroutine starts every time the cooldown runs out, even if the previous
-        // one is still running. With BossAtkCD at 2s and one cycle lasting about 3 + 2 + 3×3 + 2 +
-        // 5 = 21s, several cycles overlap.
+        // An Attackv1 cycle lasts about 1 + 2 + 3×3 + 2 + 5 = 19s; the cooldown counts only
+        // between cycles, so BossAtkCD is the gap between them and no two cycles overlap.
         if (CurrentBossAtkCD <= 0) {
 
             StartCoroutine(Attackv1());
             ResetCDTimer();
 
-        } else {
+        } else if (!isAttackCycleRunning) {
 
             CurrentBossAtkCD -= Time.deltaTime;
         }
@@ -136,10 +136,12 @@ public class ShooterAI : EnemyAI {
     /// One cycle: wander, pause 2s, throw 3 items, then hold 5s before the coroutine ends.
     /// </summary>
     IEnumerator Attackv1() {
+        isAttackCycleRunning = true;
         yield return Wandering();
         yield return new WaitForSeconds(2);
         yield return ThrowAtk(3);
         yield return new WaitForSeconds(5);
+        isAttackCycleRunning = false;
 
     }
 

@@ -44,6 +44,23 @@ public class BossStageTests
     }
 
     [Fact]
+    public void TheIntroShakesOnceAndItsStatesOnlyMoveOn()
+    {
+        var game = new Game("load 2");
+        var director = Get<GameDirectorBoss01>("GameDirector");
+        int last = 0;
+        for (int i = 1; i <= 90; i++)
+        {
+            game.Do("wait 0.1");
+            int state = (int)Field(director, "CurrentState");
+            Assert.True(state >= last, "state " + state + " after " + last);
+            last = state;
+            if (i > 35) Assert.Equal(0f, Position("MainCamera").y);
+        }
+        Assert.Equal(3, last);
+    }
+
+    [Fact]
     public void ThePatternFollowsTheBouldersLeft()
     {
         var game = Fight();

@@ -51,7 +51,11 @@ public class EnemyTests
         Assert.Equal(0f, Find("Shooter(Clone)/ShooterSprite").transform.eulerAngles.z, 1);
         Assert.True(Get<Animator>("Shooter(Clone)/ShooterSprite").GetBool("IsWandering"));
 
-        game.Do("wait 5");
+        // One attack cycle at a time: no second one wanders while the first waits to throw.
+        game.Do("wait 2");
+        Assert.False(Get<Animator>("Shooter(Clone)/ShooterSprite").GetBool("IsWandering"));
+
+        game.Do("wait 3");
         Assert.True(Get<Animator>("Shooter(Clone)/ShooterSprite").GetBool("IsShooting"));
         Assert.Null(Find("ShooterBile(Clone)"));
         game.Do("wait 1");
@@ -69,6 +73,16 @@ public class EnemyTests
 
         game.Do("wait 0.05");
         Assert.True(Get<Rigidbody2D>(enemy + "(Clone)").velocity.x >= 0);
+    }
+
+    [Fact]
+    public void AKnockedBackHopsKeepsItsPushPastTheRightBorder()
+    {
+        var game = new Game("load 2", "spawn Hops 7.2 3", "wait 0.02", "hit Hops(Clone) Player");
+        Get<Rigidbody2D>("Hops(Clone)").velocity = new Vector2(5, 0);
+
+        game.Do("wait 0.05");
+        Assert.True(Get<Rigidbody2D>("Hops(Clone)").velocity.x > 0);
     }
 
     [Theory]

@@ -59,6 +59,20 @@ public class FinaleTests
     }
 
     [Fact]
+    public void TheGatePhaseWaitsOnceThenTheGateMovesItOn()
+    {
+        var game = Fight();
+        var director = Get<GameDirectorFinale>("GameDirector");
+        director.SetCurrentState(20, true, true);
+        game.Do("wait 3.1");
+        Assert.Equal(21, Field(director, "currentState"));
+
+        game.Do("event Gate GoNextDirectorState", "wait 1");
+        Assert.Equal(22, Field(director, "currentState"));
+        Assert.Equal(1, Count("BossDouble(Clone)"));
+    }
+
+    [Fact]
     public void EveryThirdAttackFiresDeflectableBallsAndTheSixthNapalmBombs()
     {
         Fight();
@@ -143,6 +157,7 @@ public class FinaleTests
         Assert.True(Get<Animator>("Player/PlayerAnim").GetBool("IsStunned"));
         Assert.True(Get<Rigidbody2D>("Player").velocity.x > 0);
         Assert.Contains("COUNTER", game.Output);
+        Assert.Equal(5f, Get<Rigidbody2D>("OldShieldBoss(Clone)/OldShield").velocity.magnitude, 3);
 
         game.Do("spawn OldShieldBoss -2 0", "wait 2.5");
         Assert.Contains("im charging", game.Output);
